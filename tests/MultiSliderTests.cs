@@ -1,0 +1,121 @@
+using System;
+using System.Windows.Forms;
+
+using lorriVia.UI.Design;
+using Xunit;
+
+namespace lorriVia.UI.Tests
+{
+	public class MultiSliderTests
+	{
+		static MultiSlider CreateSlider(Array values)
+		{
+			// Set up as MultiSliderEditor does.
+			MultiSlider multiSlider = new MultiSlider();
+			multiSlider.Minimum = 0f;
+			multiSlider.Maximum = 1f;
+			multiSlider.Step = 0.1f;
+			multiSlider.TupleArray = values;
+			return multiSlider;
+		}
+
+		static int CountVisible(MultiSlider multiSlider)
+		{
+			int n = 0;
+			foreach (Control slider in multiSlider.Controls) {
+				if (slider.Visible)
+					n++;
+			}
+			return n;
+		}
+
+		[Fact]
+		public void TupleArrayMakesOneSliderPerElement()
+		{
+			MultiSlider multiSlider = CreateSlider(new float[] { 0.2f, 0.3f, 0.6f });
+			Assert.Equal(3, CountVisible(multiSlider));
+			Assert.Equal(10, ((TrackBar)multiSlider.Controls[0]).Maximum);
+			Assert.Equal(6, ((TrackBar)multiSlider.Controls[2]).Value);
+			Assert.Equal(new float[] { 0.2f, 0.3f, 0.6f }, multiSlider.TupleArray);
+			int nHeight = multiSlider.Height;
+
+			multiSlider.TupleArray = new float[] { 0.3f };
+			Assert.Equal(1, CountVisible(multiSlider));
+			Assert.True(multiSlider.Height < nHeight);
+			Assert.Equal(new float[] { 0.3f }, multiSlider.TupleArray);
+		}
+
+		[Fact]
+		public void IntegerRangeRoundsStepCountUp()
+		{
+			MultiSlider multiSlider = new MultiSlider();
+			multiSlider.Minimum = 0;
+			multiSlider.Maximum = 10;
+			multiSlider.Step = 3;
+			multiSlider.TupleArray = new int[] { 6 };
+			Assert.Equal(4, ((TrackBar)multiSlider.Controls[0]).Maximum);
+			Assert.Equal(2, ((TrackBar)multiSlider.Controls[0]).Value);
+			((TrackBar)multiSlider.Controls[0]).Value = 3;
+			Assert.Equal(new int[] { 9 }, multiSlider.TupleArray);
+		}
+
+		[Fact]
+		public void MovingSliderWritesToInteractiveComponent()
+		{
+			Sample sample = new Sample();
+			MultiSlider multiSlider = CreateSlider(new float[] { 0.2f, 0.3f, 0.6f });
+			multiSlider.InteractiveComponent = sample;
+			multiSlider.InteractivePropertyDescriptor = new TestEditorContext(sample, "Offset", null).PropertyDescriptor;
+			((TrackBar)multiSlider.Controls[2]).Value = 7;
+			Assert.Equal(new float[] { 0.2f, 0.3f, 0.7f }, sample.Offset);
+		}
+
+		[Fact]
+		public void Editor_WithoutValueRangeLeavesValue()
+		{
+			Sample sample = new Sample();
+			float[] value = new float[] { 0.3f };
+			TestEditorContext context = new TestEditorContext(sample, "Plain", control => { });
+			Assert.Same(value, new MultiSliderEditor().EditValue(context, context, value));
+			Assert.Equal(0, context.DropDownCount);
+		}
+
+		[Fact]
+		public void Editor_ReturnsDropDownResult()
+		{
+			Sample sample = new Sample();
+			TestEditorContext context = new TestEditorContext(sample, "Offset", control => {
+				((TrackBar)control.Controls[0]).Value = 4;
+			});
+			object result = new MultiSliderEditor().EditValue(context, context, sample.Offset);
+			Assert.Equal(new float[] { 0.4f, 0.3f, 0.6f }, result);
+			Assert.Equal(new float[] { 0.4f, 0.3f, 0.6f }, sample.Offset);
+		}
+
+		[Fact]
+		public void Editor_EscapeRestoresOriginal()
+		{
+			Sample sample = new Sample();
+			float[] original = sample.Offset;
+			TestEditorContext context = new TestEditorContext(sample, "Offset", control => {
+				((TrackBar)control.Controls[0]).Value = 4;
+				TestEditorContext.PressEscape(control);
+			});
+			Assert.Same(original, new MultiSliderEditor().EditValue(context, context, original));
+			Assert.Same(original, sample.Offset);
+		}
+
+		[Fact]
+		public void ResettableTrackBar_QuickMouseUpsReset()
+		{
+			ResettableTrackBar slider = new ResettableTrackBar();
+			slider.DefaultValue = 2;
+			slider.Value = 7;
+			MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
+			TestEditorContext.Invoke(slider, "OnMouseUp", e);
+			Assert.Equal(7, slider.Value);
+			TestEditorContext.Invoke(slider, "OnMouseUp", e);
+			Assert.Equal(2, slider.Value);
+		}
+	}
+}
