@@ -46,6 +46,19 @@ namespace lorriVia.UI.Tests
 		}
 
 		[Fact]
+		public void FloatOnStepKeepsItsStep()
+		{
+			float[] values = new float[] { 0.1f, 0.2f, 0.3f, 0.4f, 0.5f, 0.6f, 0.7f, 0.8f, 0.9f };
+			MultiSlider multiSlider = CreateSlider(values);
+			float[] result = (float[])multiSlider.TupleArray;
+			for (int i = 0; i < values.Length; i++) {
+				Assert.Equal(values[i], result[i], 6);
+			}
+			multiSlider.TupleArray = new float[] { 0.55f };
+			Assert.Equal(new float[] { 0.5f }, multiSlider.TupleArray);
+		}
+
+		[Fact]
 		public void IntegerRangeRoundsStepCountUp()
 		{
 			MultiSlider multiSlider = new MultiSlider();

@@ -284,8 +284,9 @@ namespace lorriVia.UI
                     double fValue = (double)Convert.ChangeType(tupleItem, typeof(double));
                     // Floor keeps a value between steps on the lower step. Values outside the
                     // range give positions outside 0..nSteps, which the TrackBar rejects.
+                    // The factor keeps a value on a step there despite float rounding (0.5 / 0.1f).
                     nValue = (fstep != 0)
-                                 ? ((int)Math.Floor((fValue - Math.Min(fmin, fmax)) / fstep))
+                                 ? ((int)Math.Floor((fValue - Math.Min(fmin, fmax)) / fstep * (1 + 1e-6)))
                                  : ((int)Math.Floor((fValue - Math.Min(fmin, fmax)) * nSteps / Math.Abs(fmax - fmin)));
                 }
                 else
