@@ -99,5 +99,43 @@ namespace lorriVia.UI.Tests
 			Click(picker, 80, 188);
 			Assert.Equal(0.5f, picker.ColorTuple[3], 3);
 		}
+
+		[Fact]
+		public void ColorPickerEditor_PicksLiveAndReturnsPickedColor()
+		{
+			Sample sample = new Sample();
+			float[] original = sample.Tint;
+			TestEditorContext context = new TestEditorContext(sample, "Tint", control => {
+				ColorPicker picker = (ColorPicker)control;
+				AssertTuple(original, picker.ColorTuple);
+				Paint(picker);
+				Click(picker, 118, 80);
+				AssertTuple(picker.ColorTuple, sample.Tint);
+			});
+			object result = new ColorPickerEditor().EditValue(context, context, original);
+			AssertTuple(new float[] { 1f, 0.506f, 0.506f, 1f }, (float[])result);
+		}
+
+		[Fact]
+		public void ColorPickerEditor_EscapeRestoresOriginal()
+		{
+			Sample sample = new Sample();
+			float[] original = sample.Tint;
+			TestEditorContext context = new TestEditorContext(sample, "Tint", control => {
+				Paint((ColorPicker)control);
+				Click((ColorPicker)control, 118, 80);
+				TestEditorContext.PressEscape(control);
+			});
+			Assert.Same(original, new ColorPickerEditor().EditValue(context, context, original));
+			Assert.Same(original, sample.Tint);
+		}
+
+		[Fact]
+		public void ColorPickerEditor_LeavesOtherValuesUntouched()
+		{
+			TestEditorContext context = new TestEditorContext(new Sample(), "Tint", control => { });
+			Assert.Equal("red", new ColorPickerEditor().EditValue(context, context, "red"));
+			Assert.Equal(0, context.DropDownCount);
+		}
 	}
 }
