@@ -60,15 +60,14 @@ namespace lorriVia.UI.Tests
 	/// </summary>
 	public class Sample : IInteractiveComponent
 	{
-		public int SetCount;
 		private float[] _tint = new float[] { 1f, 0.5f, 0f, 1f };
 		private float[] _offset = new float[] { 0.2f, 0.3f, 0.6f };
 
 		[Color]
-		public float[] Tint { get { return _tint; } set { _tint = value; SetCount++; } }
+		public float[] Tint { get { return _tint; } set { _tint = value; } }
 
 		[ValueRange(0f, 1f, 0.1f)]
-		public float[] Offset { get { return _offset; } set { _offset = value; SetCount++; } }
+		public float[] Offset { get { return _offset; } set { _offset = value; } }
 
 		public float[] Plain { get; set; }
 	}
