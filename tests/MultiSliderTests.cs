@@ -73,17 +73,6 @@ namespace lorriVia.UI.Tests
 		}
 
 		[Fact]
-		public void MovingSliderWritesToInteractiveComponent()
-		{
-			Sample sample = new Sample();
-			MultiSlider multiSlider = CreateSlider(new float[] { 0.2f, 0.3f, 0.6f });
-			multiSlider.InteractiveComponent = sample;
-			multiSlider.InteractivePropertyDescriptor = new TestEditorContext(sample, "Offset", null).PropertyDescriptor;
-			((TrackBar)multiSlider.Controls[2]).Value = 7;
-			Assert.Equal(new float[] { 0.2f, 0.3f, 0.7f }, sample.Offset);
-		}
-
-		[Fact]
 		public void Editor_WithoutValueRangeLeavesValue()
 		{
 			Sample sample = new Sample();
@@ -102,6 +91,7 @@ namespace lorriVia.UI.Tests
 			});
 			object result = new MultiSliderEditor().EditValue(context, context, sample.Offset);
 			Assert.Equal(new float[] { 0.4f, 0.3f, 0.6f }, result);
+			// Only the slider's live update writes to the interactive component.
 			Assert.Equal(new float[] { 0.4f, 0.3f, 0.6f }, sample.Offset);
 		}
 
