@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using System.Windows.Forms;
 
 using lorriVia.UI.Design;
@@ -50,12 +51,26 @@ namespace lorriVia.UI.Tests
 		{
 			float[] values = new float[] { 0.1f, 0.2f, 0.3f, 0.4f, 0.5f, 0.6f, 0.7f, 0.8f, 0.9f };
 			MultiSlider multiSlider = CreateSlider(values);
-			float[] result = (float[])multiSlider.TupleArray;
 			for (int i = 0; i < values.Length; i++) {
-				Assert.Equal(values[i], result[i], 6);
+				Assert.Equal(i + 1, ((TrackBar)multiSlider.Controls[i]).Value);
 			}
+			// A value between steps sits on the lower step and is kept until its slider moves.
 			multiSlider.TupleArray = new float[] { 0.55f };
-			Assert.Equal(new float[] { 0.5f }, multiSlider.TupleArray);
+			Assert.Equal(5, ((TrackBar)multiSlider.Controls[0]).Value);
+			Assert.Equal(new float[] { 0.55f }, multiSlider.TupleArray);
+		}
+
+		[Fact]
+		public void AssigningWhileAttachedWritesNothing()
+		{
+			Sample sample = new Sample();
+			float[] original = sample.Offset;
+			MultiSlider multiSlider = CreateSlider(original);
+			multiSlider.InteractiveComponent = sample;
+			multiSlider.InteractivePropertyDescriptor = TypeDescriptor.GetProperties(sample)["Offset"];
+			multiSlider.Step = 0.25f;
+			multiSlider.TupleArray = new float[] { 0.55f };
+			Assert.Same(original, sample.Offset);
 		}
 
 		[Fact]
@@ -93,6 +108,21 @@ namespace lorriVia.UI.Tests
 			Assert.Equal(new float[] { 0.4f, 0.3f, 0.6f }, result);
 			// Only the slider's live update writes to the interactive component.
 			Assert.Equal(new float[] { 0.4f, 0.3f, 0.6f }, sample.Offset);
+		}
+
+		[Fact]
+		public void Editor_OutOfRangeValueSitsAtTheEnds()
+		{
+			Sample sample = new Sample();
+			sample.Offset = new float[] { -1f, 2f };
+			int[] positions = new int[2];
+			TestEditorContext context = new TestEditorContext(sample, "Offset", control => {
+				for (int i = 0; i < positions.Length; i++) {
+					positions[i] = ((TrackBar)control.Controls[i]).Value;
+				}
+			});
+			Assert.Equal(new float[] { -1f, 2f }, new MultiSliderEditor().EditValue(context, context, sample.Offset));
+			Assert.Equal(new int[] { 0, 10 }, positions);
 		}
 
 		[Fact]

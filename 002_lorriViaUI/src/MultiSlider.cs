@@ -32,6 +32,7 @@ namespace lorriVia.UI
         private PropertyDescriptor _interactivePropertyDescriptor;
 
         private bool _bEscapePressed;
+        private bool _bUpdatingSliders;
 
         public MultiSlider()
         {
@@ -282,8 +283,7 @@ namespace lorriVia.UI
                     double fmax = (double)Convert.ChangeType(_maximum, typeof(double));
                     double fstep = Math.Abs((double)Convert.ChangeType(_step, typeof(double)));
                     double fValue = (double)Convert.ChangeType(tupleItem, typeof(double));
-                    // Floor keeps a value between steps on the lower step. Values outside the
-                    // range give positions outside 0..nSteps, which the TrackBar rejects.
+                    // Floor keeps a value between steps on the lower step.
                     // The factor keeps a value on a step there despite float rounding (0.5 / 0.1f).
                     nValue = (fstep != 0)
                                  ? ((int)Math.Floor((fValue - Math.Min(fmin, fmax)) / fstep * (1 + 1e-6)))
@@ -299,7 +299,10 @@ namespace lorriVia.UI
                                  ? ((nValueT - Math.Min(imin, imax)) / istep)
                                  : ((nValueT - Math.Min(imin, imax)) * nSteps / Math.Abs(imax - imin));
                 }
-                slider.Value = nValue;
+                // Positions are clamped to the slider, and setting them writes no value back.
+                _bUpdatingSliders = true;
+                slider.Value = Math.Max(0, Math.Min(nValue, nSteps));
+                _bUpdatingSliders = false;
             }
             // Sliders beyond the array length are hidden rather than removed, and the control
             // shrinks by their height.
@@ -324,6 +327,10 @@ namespace lorriVia.UI
             int iTupleIndex = (int)ctlSlider.Tag;
             object value = GetSliderValue(iTupleIndex);
             _sliderToolTips.SetToolTip(ctlSlider, value.ToString());
+            if (_bUpdatingSliders)
+            {
+                return;
+            }
             _tupleArray.SetValue(value, iTupleIndex);
             if (_interactiveComponent != null && _interactivePropertyDescriptor != null)
             {
