@@ -55,9 +55,9 @@ namespace lorriVia.UI.Design
 			
 			return (base.Equals(obj)
 					&& o != null
-					&& _min == o._min
-					&& _max == o._max
-					&& _step == o._step);	
+					&& _min.Equals(o._min)
+					&& _max.Equals(o._max)
+					&& _step.Equals(o._step));	
 		} 
 		
 		public override int GetHashCode()
