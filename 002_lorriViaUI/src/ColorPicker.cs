@@ -61,7 +61,8 @@ namespace lorriVia.UI
 
             InitializeComponent();
 
-            _colorToolTip = new ToolTip();
+            components = new Container();
+            _colorToolTip = new ToolTip(components);
 
             // Starts as opaque black so the positions are valid before the first paint.
             UpdateFromColorTuple(new float[] { 0f, 0f, 0f, 1f });
@@ -399,6 +400,7 @@ namespace lorriVia.UI
             ImageAttributes iaWheel = new ImageAttributes();
             iaWheel.SetColorMatrix(cmWheel);
             graphics.DrawImage(_colorWheel, Rectangle.Truncate(_wheelBounds), 0, 0, (int)_wheelBounds.Width, (int)_wheelBounds.Height, GraphicsUnit.Pixel, iaWheel);
+            iaWheel.Dispose();
 
             float fWheelPosSize = 3f;
             PointF posWheelPos = _wheelBounds.Location + SizeMath.Scale(_wheelBounds.Size, _wheelPos);
@@ -525,6 +527,10 @@ namespace lorriVia.UI
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && (_colorWheel != null))
+            {
+                _colorWheel.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -38,7 +38,8 @@ namespace lorriVia.UI
         {
             InitializeComponent();
 
-            _sliderToolTips = new ToolTip();
+            components = new Container();
+            _sliderToolTips = new ToolTip(components);
             _sliderToolTips.InitialDelay = 0;
             _sliderToolTips.ReshowDelay = 0;
             _sliderToolTips.AutoPopDelay = 5000;

@@ -35,6 +35,7 @@ namespace lorriVia.UI.Design
 			}
 			
 			editorService.DropDownControl(pickerControl);
+			pickerControl.Dispose();
 
 			// On Escape the original colour is written back to undo the live updates.
 			if (pickerControl.InteractiveComponent != null &&

@@ -48,6 +48,7 @@ namespace lorriVia.UI.Design
 			}
 			
 			editorService.DropDownControl(sliderControl);
+			sliderControl.Dispose();
 
 			// On Escape the original array is written back to undo the live updates, and that
 			// array is returned.
