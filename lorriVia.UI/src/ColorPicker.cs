@@ -143,7 +143,7 @@ namespace lorriVia.UI
             float fMaxVal = 1f;
             for (int i = 0; i < floatTuple.Length && i < 3; i++)
             {
-                fMaxVal = (float)Math.Max(fMaxVal, floatTuple[i]);
+                fMaxVal = Math.Max(fMaxVal, floatTuple[i]);
             }
             int[] intTuple = new int[4] { 0, 0, 0, 255 };
             for (int i = 0; i < floatTuple.Length && i < 3; i++)
@@ -190,9 +190,8 @@ namespace lorriVia.UI
         /// </summary>
         protected override void OnPaint(PaintEventArgs e)
         {
-            RectangleF boundsWheel, boundsBrightnessX, boundsBrightnessN, boundsAlpha;
-            Padding insets = Padding;
-            RectangleF boundsClient = new RectangleF(new Point(insets.Left, Padding.Top), ClientSize - Padding.Size);
+            RectangleF boundsWheel, boundsBrightnessX, boundsBrightnessN;
+            RectangleF boundsClient = new RectangleF(new Point(Padding.Left, Padding.Top), ClientSize - Padding.Size);
             SizeF maxAxis = SizeMath.MaxAxis(boundsClient.Size);
             SizeF minAxis = SizeMath.MinAxis(boundsClient.Size);
             SizeF borderMask = SizeMath.MaskAxis(maxAxis, SizeMath.Scale(Padding.Size, 0.5f));
@@ -260,7 +259,7 @@ namespace lorriVia.UI
             bool bUpdateColor = false;
             if (RectangleF.Inflate(_wheelBounds, 1f, 1f).Contains(e.X, e.Y))
             {
-                _wheelPos = SizeMath.Scale(new SizeF((float)e.X, (float)e.Y) - new SizeF(_wheelBounds.Location), SizeMath.OneOver(_wheelBounds.Size));
+                _wheelPos = SizeMath.Scale(new SizeF(e.X, e.Y) - new SizeF(_wheelBounds.Location), SizeMath.OneOver(_wheelBounds.Size));
 
                 SizeF vWheelVector = SizeMath.Scale(_wheelPos, 2f) - SizeMath.FromScalar(1f);
                 float fWheelLength = SizeMath.Length(vWheelVector);
@@ -280,7 +279,7 @@ namespace lorriVia.UI
                 // Both brightness halves are measured from the start of the second half, so the
                 // first half yields negative positions; those negative values are what encode
                 // brightness above 1.
-                SizeF vBrightness = SizeMath.Scale(new SizeF((float)e.X, (float)e.Y) - new SizeF(_brightnessBoundsN.Location), SizeMath.OneOver(_brightnessBoundsN.Size));
+                SizeF vBrightness = SizeMath.Scale(new SizeF(e.X, e.Y) - new SizeF(_brightnessBoundsN.Location), SizeMath.OneOver(_brightnessBoundsN.Size));
                 // Only the long axis counts; the cross-axis component is masked away, so the
                 // position is whichever component is left non-zero.
                 vBrightness = SizeMath.MaskAxis(SizeMath.MaxAxis(_brightnessBoundsN.Size), vBrightness);
@@ -290,7 +289,7 @@ namespace lorriVia.UI
             }
             if (RectangleF.Inflate(_alphaBounds, 1f, 1f).Contains(e.X, e.Y))
             {
-                SizeF vAlpha = SizeMath.Scale(new SizeF((float)e.X, (float)e.Y) - new SizeF(_alphaBounds.Location), SizeMath.OneOver(_alphaBounds.Size));
+                SizeF vAlpha = SizeMath.Scale(new SizeF(e.X, e.Y) - new SizeF(_alphaBounds.Location), SizeMath.OneOver(_alphaBounds.Size));
                 vAlpha = SizeMath.MaskAxis(SizeMath.MaxAxis(_alphaBounds.Size), vAlpha);
                 _fAlphaPos = (vAlpha.Width != 0f) ? (vAlpha.Width) : (vAlpha.Height);
 
@@ -363,27 +362,27 @@ namespace lorriVia.UI
                 Color[] arrSurroundColors = new Color[nPathPoints];
                 for (int i = 0; i < nPathPoints; i++)
                 {
-                    float fAngle = (float)i * 360f / (float)nPathPoints;
-                    double fTheta = (double)fAngle * Math.PI / 180;
+                    float fAngle = i * 360f / nPathPoints;
+                    double fTheta = fAngle * Math.PI / 180;
                     arrPathPoints[i] = Point.Truncate(new PointF(bitmapCenter.X + fRadius * (float)Math.Cos(fTheta), bitmapCenter.Y + fRadius * (float)Math.Sin(fTheta)));
                     arrSurroundColors[i] = TupleToColor(ColorHSB.FromHSB(fAngle, 1f, 1f).ToArgbTuple());
                 }
 
-                PathGradientBrush colorWheelCache = new PathGradientBrush(arrPathPoints);
-                colorWheelCache.SurroundColors = arrSurroundColors;
-                colorWheelCache.CenterPoint = bitmapCenter;
+                PathGradientBrush fillColorWheel = new PathGradientBrush(arrPathPoints);
+                fillColorWheel.SurroundColors = arrSurroundColors;
+                fillColorWheel.CenterPoint = bitmapCenter;
                 // A white centre gives saturation 0 at the middle and full saturation at the rim.
-                colorWheelCache.CenterColor = Color.White;
+                fillColorWheel.CenterColor = Color.White;
 
                 if (_colorWheel != null)
                 {
                     _colorWheel.Dispose();
                 }
                 _colorWheel = new Bitmap((int)bitmapBounds.Width, (int)bitmapBounds.Height, PixelFormat.Format32bppArgb);
-                Graphics colorWheel = Graphics.FromImage(_colorWheel);
-                colorWheel.FillEllipse(colorWheelCache, bitmapBounds);
-                colorWheel.Dispose();
-                colorWheelCache.Dispose();
+                Graphics bitmapGraphics = Graphics.FromImage(_colorWheel);
+                bitmapGraphics.FillEllipse(fillColorWheel, bitmapBounds);
+                bitmapGraphics.Dispose();
+                fillColorWheel.Dispose();
             }
             graphics.SmoothingMode = SmoothingMode.None;
             ColorMatrix cmWheel = new ColorMatrix();
@@ -422,14 +421,14 @@ namespace lorriVia.UI
 
             Color endColor = TupleToColor(ColorHSB.FromHSB(_color.Hue, _color.Saturation, 1f).ToArgbTuple());
 
-            LinearGradientBrush dummyX = new LinearGradientBrush(_brightnessBoundsX.Location, _brightnessBoundsX.Location + _brightnessBoundsX.Size, Color.White, endColor);
-            LinearGradientBrush dummyN = new LinearGradientBrush(_brightnessBoundsN.Location, _brightnessBoundsN.Location + _brightnessBoundsN.Size, endColor, Color.Black);
+            LinearGradientBrush fillBrightnessX = new LinearGradientBrush(_brightnessBoundsX.Location, _brightnessBoundsX.Location + _brightnessBoundsX.Size, Color.White, endColor);
+            LinearGradientBrush fillBrightnessN = new LinearGradientBrush(_brightnessBoundsN.Location, _brightnessBoundsN.Location + _brightnessBoundsN.Size, endColor, Color.Black);
 
             graphics.SmoothingMode = SmoothingMode.None;
-            graphics.FillRectangle(dummyX, _brightnessBoundsX);
-            graphics.FillRectangle(dummyN, _brightnessBoundsN);
-            dummyX.Dispose();
-            dummyN.Dispose();
+            graphics.FillRectangle(fillBrightnessX, _brightnessBoundsX);
+            graphics.FillRectangle(fillBrightnessN, _brightnessBoundsN);
+            fillBrightnessX.Dispose();
+            fillBrightnessN.Dispose();
 
             float fPositionSize = 2f;
             // The marker is placed from the start of the second half, so negative positions land
@@ -450,9 +449,9 @@ namespace lorriVia.UI
             // bar's thickness, so see-through colours stand out.
             for (int nTileIndex = 0, nTileCount = 5; nTileIndex < nTileCount; nTileIndex++)
             {
-                SizeF tileSize = SizeMath.Scale(alphaAxis, 1f / (float)nTileCount);
+                SizeF tileSize = SizeMath.Scale(alphaAxis, 1f / nTileCount);
                 SizeF tileOffset = SizeMath.Scale(tilesSize, 0.5f);
-                RectangleF boundsTile = new RectangleF(bounds.Location + SizeMath.Scale(tileSize, (float)nTileIndex), tileSize + tileOffset);
+                RectangleF boundsTile = new RectangleF(bounds.Location + SizeMath.Scale(tileSize, nTileIndex), tileSize + tileOffset);
                 if (nTileIndex % 2 == 0)
                 {
                     boundsTile.Location += tileOffset;
