@@ -68,20 +68,20 @@ namespace lorriVia.UI
 				max = r;
 				// IEEERemainder folds a negative red-sector hue back into range, e.g.
 				// r=1,g=0,b=0.5 gives -30+360=330.
-				hsb._fHue = (min == max) ? (float)0 : (float)(Math.IEEERemainder (60 * (g - b) / (max - min) + 360, 360));
+				hsb._fHue = (min == max) ? 0f : (float)(Math.IEEERemainder (60 * (g - b) / (max - min) + 360, 360));
 			} else if (g >= r && g >= b) {
 				min = Math.Min(r, b);
 				max = g;
-				hsb._fHue = (min == max) ? (float)0 : (float)(60 * (b - r ) / (max - min) + 120);
+				hsb._fHue = (min == max) ? 0f : 60 * (b - r ) / (max - min) + 120;
 			} else {
 				min = Math.Min(r, g);
 				max = b;
-				hsb._fHue = (min == max) ? (float)0 : (float)(60 * (r - g ) / (max - min) + 240);
+				hsb._fHue = (min == max) ? 0f : 60 * (r - g ) / (max - min) + 240;
 			}
 			
 			// Black has no defined saturation, so zero is used and division by zero is avoided.
-			hsb._fSaturation = (max == 0) ? (float)0 : (float)(1.0 - (min / max));
-			hsb._fBrightness = (float)max;
+			hsb._fSaturation = (max == 0) ? 0f : (float)(1.0 - (min / max));
+			hsb._fBrightness = max;
 			hsb._fAlpha = a;
 			
 			return hsb;
@@ -95,7 +95,7 @@ namespace lorriVia.UI
 			if (Hi < 0) Hi = Hi + 6;
             
 			// f is the fraction within the sector, e.g. hue 90 gives sector 1 and f 0.5.
-			float f = (float)(_fHue / 60) - (float)Math.Floor(_fHue / 60);
+			float f = _fHue / 60 - (float)Math.Floor(_fHue / 60);
 			if (f < 0) f = f + 1;
             
 			float p = _fBrightness * (1 - _fSaturation);
