@@ -32,9 +32,7 @@ namespace lorriVia.UI
 		{
 			base.OnMouseUp(e);
 			
-			// Ticks are 100-nanosecond units, so dividing by 10000 gives milliseconds to compare
-			// with the system double-click time.
-			long lThisMS = DateTime.Now.Ticks / 10000;
+			long lThisMS = DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
 
 			// Two mouse-ups within the double-click time reset the value; clearing the stamp stops
 			// a third quick click from counting as another double-click.
