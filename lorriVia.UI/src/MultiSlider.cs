@@ -175,7 +175,7 @@ namespace lorriVia.UI
                 // Example: min 0, step 0.1, position 7 gives 0.7.
                 val = (fstep != 0)
                           ? (Math.Min(fmin, fmax) + (slider.Value - slider.Minimum) * fstep)
-                          : (Math.Min(fmin, fmax) + (double)(slider.Value - slider.Minimum) * Math.Abs(fmax - fmin) / (slider.Maximum - slider.Minimum));
+                          : (Math.Min(fmin, fmax) + (slider.Value - slider.Minimum) * Math.Abs(fmax - fmin) / (slider.Maximum - slider.Minimum));
             }
             else
             {
